@@ -86,8 +86,8 @@ public class GameplayScriptPoliceHorse : MonoBehaviour
     }
 
    /// <summary>
-   /// Press 1 shows the fps camera and press 2 the main camera. Press 3 only resets counter to 0,
-   /// so the cameras change on presses 1, 2, 4, 5, 7 and so on.
+   /// Odd presses show the fps camera and even presses the main camera; press 2 resets counter to
+   /// 0, so every press changes the camera.
    /// </summary>
    public void changeCam()
     {
@@ -102,7 +102,7 @@ public class GameplayScriptPoliceHorse : MonoBehaviour
             mainCam.SetActive(true);
             fpsCam.SetActive(false);
         }
-        if(counter>2)
+        if(counter>=2)
         {
             counter = 0;
         }

@@ -107,6 +107,24 @@ public class GpUiManager : MonoBehaviour
         GameConstants.levelFailed = false;
         GameConstants.levelComplete = false;
         StartCoroutine(ShowRealLoading());
+        ObjectiveDialogueHandler.ShowControls += ShowControls;
+        PauseHandler.ShowGameControls += ShowControls;
+        PauseHandler.OnRestartPressed += ShowLoading;
+        PauseHandler.OnHomePressed += ShowLoading;
+        PickUpHandler.OnPickingPosition += ManagePickUp;
+        OnPickUpPressed += HasPickedUp;
+        OnRobotDied += ShowLevelFailDialogue;
+    }
+    // The events are static and outlive the level, so each handler is removed with it.
+    void OnDisable()
+    {
+        ObjectiveDialogueHandler.ShowControls -= ShowControls;
+        PauseHandler.ShowGameControls -= ShowControls;
+        PauseHandler.OnRestartPressed -= ShowLoading;
+        PauseHandler.OnHomePressed -= ShowLoading;
+        PickUpHandler.OnPickingPosition -= ManagePickUp;
+        OnPickUpPressed -= HasPickedUp;
+        OnRobotDied -= ShowLevelFailDialogue;
     }
     IEnumerator ShowRealLoading()
     {

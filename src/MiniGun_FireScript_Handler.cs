@@ -211,5 +211,6 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
 
 	void fireBarrel_Rotation()
 	{
+		miniGun_FrontSideRotator.transform.Rotate (Vector3.forward, barrelRotationSpeed * Time.deltaTime);
 	}
 }

@@ -44,7 +44,15 @@ public class PersonSwitchingHandler : MonoBehaviour {
 
 	private int currentLevel;
 
-	 
+	void OnEnable()
+	{
+		GpUiManager.OnPickUpPressed += SwitchPersons;
+	}
+
+	void OnDisable()
+	{
+		GpUiManager.OnPickUpPressed -= SwitchPersons;
+	}
 
 	/// <summary>
 	/// The level number picks which pair to swap, and the mapping is not by number: level 9 uses
