@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -84,7 +85,7 @@ public static class Program
 		Type type = typeof(GpUiManager).Assembly.GetType(target.Substring(0, dot));
 		object component = typeof(UnityEngine.Object).GetMethod("FindObjectOfType").MakeGenericMethod(type).Invoke(null, null);
 		var method = type.GetMethod(target.Substring(dot + 1));
-		method.Invoke(component, method.GetParameters().Select(p => Convert.ChangeType(argument, p.ParameterType, CultureInfo.InvariantCulture)).ToArray());
+		method.Invoke(component, BindingFlags.DoNotWrapExceptions, null, method.GetParameters().Select(p => Convert.ChangeType(argument, p.ParameterType, CultureInfo.InvariantCulture)).ToArray(), null);
 	}
 
 	static void Show()

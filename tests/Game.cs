@@ -27,6 +27,21 @@ static class Game
 		Engine.Step(0);
 	}
 
+	public static GpUiManager Level(string mode, int level, params string[] purchases)
+	{
+		Load(mode, level, purchases);
+		Program.Wait(0.1f);
+		return Find<GpUiManager>();
+	}
+
+	// The robot level with its objective accepted: play has started.
+	public static GpUiManager Accept(GpUiManager ui)
+	{
+		ui.ShowObjectiveDialogue("Objective");
+		ui.objectiveDialogue.GetComponent<ObjectiveDialogueHandler>().OkButtonClicked();
+		return ui;
+	}
+
 	public static T Find<T>()
 	{
 		return UnityEngine.Object.FindObjectOfType<T>();

@@ -17,27 +17,16 @@ public class RobotTests
 		}
 	}
 
-	static GpUiManager Level(string mode, int level = 2, params string[] purchases)
+	static GpUiManager Playing(string mode)
 	{
-		Game.Load(mode, level, purchases);
-		Program.Wait(0.1f);
-		return Game.Find<GpUiManager>();
-	}
-
-	// The level with its objective accepted: play has started.
-	static GpUiManager Playing(string mode, int level = 2)
-	{
-		var ui = Level(mode, level);
-		ui.ShowObjectiveDialogue("Objective");
-		ui.objectiveDialogue.GetComponent<ObjectiveDialogueHandler>().OkButtonClicked();
-		return ui;
+		return Game.Accept(Game.Level(mode, 2));
 	}
 
 	[Fact]
 	public void R1_LevelStartResetsFlagsHalvesDrainsAndShowsLoadingForSevenSeconds()
 	{
 		GameConstants.levelFailed = GameConstants.levelComplete = true;
-		var ui = Level("rescue", 14, MyPlayerPrefs.doubleTime, MyPlayerPrefs.doubleStamina);
+		var ui = Game.Level("rescue", 14, MyPlayerPrefs.doubleTime, MyPlayerPrefs.doubleStamina);
 		Assert.False(GameConstants.levelFailed || GameConstants.levelComplete);
 		Assert.Equal(0.01f / 4, ui.timeDecreaseAmount);
 		Assert.Equal(0.1f / 2, ui.staminaDecreaseAmount);
@@ -50,7 +39,7 @@ public class RobotTests
 	[Fact]
 	public void R2_ObjectiveShowsTextAndOkRestoresTimeAndShowsLevelTypeControls()
 	{
-		var ui = Level("battle");
+		var ui = Game.Level("battle", 2);
 		ui.ShowObjectiveDialogue("Kill the criminals");
 		Assert.Equal("Kill the criminals", ui.objectiveDialogue.GetComponent<Text>().text);
 		Time.timeScale = 0.00001f;
@@ -199,15 +188,14 @@ public class RobotTests
 	{
 		bool objective = false;
 		PersonHitHandler.ShowLevelObjective += () => objective = true;
-		var ui = Level("rescue");
+		var ui = Game.Level("rescue", 2);
 		var cutScene = Game.Find<PersonHitHandler>();
 		Program.Wait(8.8f);
 		Assert.False(objective || cutScene.realInjuredPerson.activeSelf);
 		Program.Wait(0.2f);
 		Assert.True(objective && cutScene.realInjuredPerson.activeSelf && cutScene.pickingSpot.activeSelf && cutScene.trafficCar.activeSelf);
 		Assert.False(cutScene.walkingPerson.activeSelf || cutScene.cutSceneCam.activeSelf);
-		ui.ShowObjectiveDialogue("Rescue");
-		ui.objectiveDialogue.GetComponent<ObjectiveDialogueHandler>().OkButtonClicked();
+		Game.Accept(ui);
 		Assert.False(ui.rescueControls[0].activeSelf);
 
 		Program.Run("touch PickUpSpot");
@@ -228,7 +216,7 @@ public class RobotTests
 		bool objective = false;
 		RobotBattleHandler.SetEnemiesToKill += n => count = n;
 		RobotBattleHandler.ShowLevelObjective += () => objective = true;
-		Level("battle");
+		Game.Level("battle", 2);
 		var battle = Game.Find<RobotBattleHandler>();
 		Assert.False(battle.liveEnvironment.activeSelf || battle.group2Objects[0].activeSelf);
 		Program.Wait(3);
@@ -247,7 +235,7 @@ public class RobotTests
 	{
 		int fired = 0;
 		MiniGun_FireScript_Handler.GunBulletsFired += enemy => fired++;
-		Level("battle");
+		Game.Level("battle", 2);
 		var gun = Game.Find<MiniGun_FireScript_Handler>();
 		gun.emptyshells.AddComponent<Counted>();
 		Program.Wait(8.1f);
@@ -269,7 +257,7 @@ public class RobotTests
 	[Fact]
 	public void R12_RateOpensStoreAndSavesNeverSavesNotNowOnlyCloses()
 	{
-		var ui = Level("rescue");
+		var ui = Game.Level("rescue", 2);
 		var rate = ui.levelCompleteDialogue.GetComponentsInChildren<RateUsHandler>()[0];
 		rate.NotNowClicked();
 		Assert.False(rate.gameObject.activeSelf);
@@ -288,7 +276,7 @@ public class RobotTests
 	[Fact]
 	public void R13_DummyLoadingLoadsGamePlay()
 	{
-		var ui = Level("rescue");
+		var ui = Game.Level("rescue", 2);
 		ui.dummyLoading.SetActive(true);
 		Program.Wait(0.04f);
 		Assert.NotSame(ui, Game.Find<GpUiManager>());
@@ -298,7 +286,7 @@ public class RobotTests
 	[Fact]
 	public void R14_ParticleMultiplierScalesAndReplaysChildSystems()
 	{
-		Level("rescue");
+		Game.Level("rescue", 2);
 		var systems = Game.Find<ParticleSystemMultiplier>().GetComponentsInChildren<ParticleSystem>();
 		Assert.Equal(2, systems.Length);
 		foreach (var system in systems)

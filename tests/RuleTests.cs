@@ -6,12 +6,8 @@ public class RuleTests
 {
 	static GpUiManager Playing(int level, int levelsUnlocked, params string[] purchases)
 	{
-		Game.Load("rescue", level, purchases);
+		var ui = Game.Accept(Game.Level("rescue", level, purchases));
 		PlayerPrefs.SetInt(MyPlayerPrefs.LevelsUnlocked, levelsUnlocked);
-		Program.Wait(0.1f);
-		var ui = Game.Find<GpUiManager>();
-		ui.ShowObjectiveDialogue("Objective");
-		ui.objectiveDialogue.GetComponent<ObjectiveDialogueHandler>().OkButtonClicked();
 		return ui;
 	}
 
@@ -62,9 +58,7 @@ public class RuleTests
 	[Fact]
 	public void NoHealthIsDeathOnlyDuringPlay()
 	{
-		Game.Load("rescue", 2);
-		Program.Wait(0.1f);
-		var ui = Game.Find<GpUiManager>();
+		var ui = Game.Level("rescue", 2);
 		ui.UpdateHealthBar(0);
 		Assert.True(ui.GlowImage.activeSelf);
 		Assert.False(ui.levelFailDialogue.activeSelf);
