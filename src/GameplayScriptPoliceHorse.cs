@@ -65,8 +65,8 @@ public class GameplayScriptPoliceHorse : MonoBehaviour
     }
 
     /// <summary>
-    /// One tick takes one second off the clock. At zero the fail dialog opens, and that dialog
-    /// clears IsGameStarted, so it opens only once.
+    /// One tick takes one second off the clock. At zero the fail dialog opens; that dialog and the
+    /// complete dialog clear IsGameStarted, so the clock stops and the fail dialog opens only once.
     /// </summary>
     void GameTimer()
     {
@@ -167,7 +167,8 @@ public class GameplayScriptPoliceHorse : MonoBehaviour
     }
   public  void showLevelCompleteDialog()
     {
-        PlayerPrefs.SetInt("Levels Unlocked",PlayerPrefs.GetInt ("CurrentLevel", 1)+1);
+        IsGameStarted = false;
+        PlayerPrefs.SetInt("Levels Unlocked",Mathf.Max(PlayerPrefs.GetInt("Levels Unlocked", 1), PlayerPrefs.GetInt ("CurrentLevel", 1)+1));
         // Time used is the level's limit minus what is left, e.g. a limit of 120 with 45 left
         // gives 75.
         StarClass.timeOfMissionCompleted = FindObjectOfType<LevelInfoScript>().LevelTimer[currentLevel - 1] - (int)TimeOfLevel;
@@ -198,7 +199,7 @@ public class GameplayScriptPoliceHorse : MonoBehaviour
    public void NextButtonClicked()
     {
         currentLevel++;
-        PlayerPrefs.SetInt("Levels Unlocked", currentLevel);
+        PlayerPrefs.SetInt("Levels Unlocked", Mathf.Max(PlayerPrefs.GetInt("Levels Unlocked", 1), currentLevel));
         // timeScale persists across scene loads, so it is restored before leaving a paused or
         // failed scene.
         Time.timeScale = 1;

@@ -138,7 +138,7 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
 					
 					} else if (!onceAgain) {
 						onceAgain = true;
-						StartCoroutine (scanTarget ());
+						StartCoroutine ("scanTarget");
 					}
 
 				
@@ -147,6 +147,7 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
 				greenCrossHair.SetActive (true);
 				redCrossHair.SetActive (false);
 				isTargetLocked = false;
+				StopCoroutine ("scanTarget");
 				scanner.SetActive (false);
 				targetLocked.SetActive (false);
 				onceAgain = false;

@@ -38,21 +38,26 @@ public class RobotBattleHandler : MonoBehaviour
 		StartCoroutine(HandlerCutScene());
 	}
 	/// <summary>
-	/// Picks spawn indices that avoid every index the previous wave used. Indices may repeat within
-	/// one wave.
+	/// Picks spawn indices that avoid every index the previous wave used, when it used some and left
+	/// some unused. Indices may repeat within one wave.
 	/// </summary>
 	void SelectSpawnPositions()
 	{
 		// The integer Random.Range leaves out the maximum, so minimum 2 and maximum 5 give 2 to 4
 		// enemies.
 		numberOfEnemiesToSpawn = Random.Range(minimumEnemiesToSpawn, maximumEnemiesToSpawn);
+		bool canAvoid = false;
+		for(int k = 0; k < spawnPositions.Length; k++)
+		{
+			if(lastEnemiesCount > 0 && System.Array.IndexOf(lastSpawnPosition, k, 0, lastEnemiesCount) < 0)
+				canAvoid = true;
+		}
 		for(int i = 0; i < numberOfEnemiesToSpawn; i++)
 		{
-			positionMatched = true;
+			positionMatched = canAvoid;
 			newPositions[i] = Random.Range(0, spawnPositions.Length);
 			
-			// This ends only if some spawn position was unused by the last wave and
-			// lastEnemiesCount is above zero.
+			// This runs only when canAvoid found a spawn position that the last wave left unused.
 			while(positionMatched)
 			{
 				for(int j = 0; j <  lastEnemiesCount; j++)

@@ -91,6 +91,15 @@ public class HorseTests
 		Program.Wait(1.2f);
 		Assert.True(stars[0].enabled && stars[1].enabled && stars[2].enabled);
 		Assert.Equal(1, Game.Count("ad 2 asked"));
+		Program.Wait(90);
+		Assert.False(script.LevelFailDialog.activeSelf);
+
+		// A replay of an earlier level keeps the later unlocks.
+		script = Started();
+		PlayerPrefs.SetInt("Levels Unlocked", 5);
+		script.showLevelCompleteDialog();
+		script.NextButtonClicked();
+		Assert.Equal(5, PlayerPrefs.GetInt("Levels Unlocked"));
 	}
 
 	[Fact]

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -93,6 +94,16 @@ public class RuleTests
 			Assert.Empty(spawned.Intersect(last));
 			last = spawned;
 		}
+
+		// A wave on every point, or a wave of none, leaves nothing to avoid.
+		battle.spawnPositions = battle.spawnPositions.Take(1).ToArray();
+		Assert.True(Task.Run(battle.ManageEnemies).Wait(1000) && Task.Run(battle.ManageEnemies).Wait(1000));
+		battle.minimumEnemiesToSpawn = 0;
+		battle.maximumEnemiesToSpawn = 1;
+		battle.ManageEnemies();
+		battle.minimumEnemiesToSpawn = 2;
+		battle.maximumEnemiesToSpawn = 4;
+		Assert.True(Task.Run(battle.ManageEnemies).Wait(1000));
 	}
 
 	[Fact]

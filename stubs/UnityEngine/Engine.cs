@@ -22,6 +22,7 @@ namespace UnityEngine
 		{
 			public MonoBehaviour owner;
 			public IEnumerator routine;
+			public string methodName;
 			public float due;
 			public int frame;
 		}
@@ -244,6 +245,11 @@ namespace UnityEngine
 		public static float Lerp(float a, float b, float t)
 		{
 			return a + (b - a) * Math.Clamp(t, 0, 1);
+		}
+
+		public static int Max(int a, int b)
+		{
+			return Math.Max(a, b);
 		}
 	}
 }

@@ -251,15 +251,25 @@ namespace UnityEngine
 
 		public void StartCoroutine(string methodName)
 		{
-			StartCoroutine((System.Collections.IEnumerator)GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(this, null));
+			Run(new Engine.Coroutine { owner = this, methodName = methodName, routine = (System.Collections.IEnumerator)GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(this, null) });
+		}
+
+		public void StartCoroutine(System.Collections.IEnumerator routine)
+		{
+			Run(new Engine.Coroutine { owner = this, routine = routine });
 		}
 
 		// Runs the routine up to its first yield at once, as Unity does.
-		public void StartCoroutine(System.Collections.IEnumerator routine)
+		void Run(Engine.Coroutine coroutine)
 		{
-			var coroutine = new Engine.Coroutine { owner = this, routine = routine };
 			Engine.routines.Add(coroutine);
 			Engine.Resume(coroutine);
+		}
+
+		// Ends the routines of this script that were started under that name.
+		public void StopCoroutine(string methodName)
+		{
+			Engine.routines.RemoveAll(c => c.owner == this && c.methodName == methodName);
 		}
 
 		public static void print(object message)
