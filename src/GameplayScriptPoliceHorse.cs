@@ -173,8 +173,7 @@ public class GameplayScriptPoliceHorse : MonoBehaviour
         // gives 75.
         StarClass.timeOfMissionCompleted = FindObjectOfType<LevelInfoScript>().LevelTimer[currentLevel - 1] - (int)TimeOfLevel;
         StarClass.starMethod() ;
-        int numberOfStarLevelComplete = StarClass.numberOfStars;
-        StartCoroutine(showstars(numberOfStarLevelComplete));
+        StartCoroutine(showstars(StarClass.numberOfStars));
         showAds();
         GamePlaySound.GetComponent<AudioSource>().Stop();
         LevelCompleteSound.GetComponent<AudioSource>().Play();
@@ -341,8 +340,7 @@ public class GameplayScriptPoliceHorse : MonoBehaviour
     {
         int minutes = time / 60;
         int seconds = time % 60;
-        string final = "" + minutes + " : " + seconds;
-        return final;
+        return "" + minutes + " : " + seconds;
     }
     #endregion
     #endregion

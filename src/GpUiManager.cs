@@ -431,8 +431,7 @@ public class GpUiManager : MonoBehaviour
             SoundManager.instance.PlayLevelCompleteSound();
             levelCompleteDialogue.SetActive(true);
             // levelNumber counts from 0 here, so level 0 is logged as "Level 1".
-            string displayLevel = (levelNumber + 1).ToString();
-            ConsoliAds.Instance.LogScreen(ConsoliAds.Instance.productName + " => Level " + displayLevel + " Completed.");
+            ConsoliAds.Instance.LogScreen(ConsoliAds.Instance.productName + " => Level " + (levelNumber + 1) + " Completed.");
             StartCoroutine(ShowCoins(true));
             StartCoroutine(CallAd(2));
         }
@@ -547,8 +546,7 @@ public class GpUiManager : MonoBehaviour
             ShowInApp();
             if (levelNumber <= GameConstants.TotalLevels)
             {
-                string displayLevel = (levelNumber + 1).ToString();
-                ConsoliAds.Instance.LogScreen(ConsoliAds.Instance.productName + " => Level " + displayLevel + " Failed.");
+                ConsoliAds.Instance.LogScreen(ConsoliAds.Instance.productName + " => Level " + (levelNumber + 1) + " Failed.");
             }
             else
             {

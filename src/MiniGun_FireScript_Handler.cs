@@ -61,7 +61,6 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
 	{
 		
 		pst = bulletTracer.GetComponent<ParticleSystem>();
-		var em = pst.emission;
 
 
 	}
@@ -187,11 +186,11 @@ public class MiniGun_FireScript_Handler : MonoBehaviour
 
 	}
 
-	public void fireButton_State(bool temp)
+	public void fireButton_State(bool check)
 	{
 		
 
-		if(temp)
+		if(check)
 		{
 			gunStartFiring = true;
 		}
