@@ -19,7 +19,7 @@ public class HorseTests
 	}
 
 	[Fact]
-	public void H1_LevelStartHidesControlsAsksBannerAndOpensObjectiveAfterThreeSeconds()
+	public void LevelStartHidesControlsAsksBannerAndOpensObjectiveAfterThreeSeconds()
 	{
 		Game.Load("horse", 2);
 		Program.Wait(2.9f);
@@ -34,7 +34,7 @@ public class HorseTests
 	}
 
 	[Fact]
-	public void H2_ObjectiveOkShowsControlsMovesCameraToPlayerAndRunsThisLevelsPrisoner()
+	public void ObjectiveOkShowsControlsMovesCameraToPlayerAndRunsThisLevelsPrisoner()
 	{
 		var script = Started();
 		Program.Wait(0.1f);
@@ -49,7 +49,7 @@ public class HorseTests
 	}
 
 	[Fact]
-	public void H3_CountdownShowsMinutesAndSecondsThenFailsOnceAtZero()
+	public void CountdownShowsMinutesAndSecondsThenFailsOnceAtZero()
 	{
 		Game.Load("horse", 2);
 		var script = Game.Find<GameplayScriptPoliceHorse>();
@@ -68,7 +68,7 @@ public class HorseTests
 	}
 
 	[Fact]
-	public void H4_CatchStopsPrisonerAndPlayerThenCompletesWithStarsOneByOne()
+	public void CatchStopsPrisonerAndPlayerThenCompletesWithStarsOneByOne()
 	{
 		var script = Started();
 		Program.Wait(1);
@@ -103,7 +103,7 @@ public class HorseTests
 	}
 
 	[Fact]
-	public void H5_PauseFreezesAndHidesAllThenResumeBringsItBack()
+	public void PauseFreezesAndHidesAllThenResumeBringsItBack()
 	{
 		var script = Started();
 		script.PauseButtonClicked();
@@ -118,7 +118,7 @@ public class HorseTests
 	}
 
 	[Fact]
-	public void H6_RestartReloadsHomeAndNextGoToMenuWithTimeBack()
+	public void RestartReloadsHomeAndNextGoToMenuWithTimeBack()
 	{
 		var script = Started();
 		script.ShowpauseDialog();
@@ -142,7 +142,7 @@ public class HorseTests
 	}
 
 	[Fact]
-	public void H7_EveryCameraPressSwitchesCamera()
+	public void EveryCameraPressSwitchesCamera()
 	{
 		var script = Started();
 		for (int press = 1; press <= 4; press++)
@@ -154,7 +154,7 @@ public class HorseTests
 	}
 
 	[Fact]
-	public void H8_JumpLiftsWithoutGravityThenGravityAndCenterComeBack()
+	public void JumpLiftsWithoutGravityThenGravityAndCenterComeBack()
 	{
 		var script = Started();
 		Program.Wait(0.1f);
@@ -172,7 +172,7 @@ public class HorseTests
 	}
 
 	[Fact]
-	public void H9_BoosterDrainsWhileHeldLocksWhenEmptyAndRefillsWhenReleased()
+	public void BoosterDrainsWhileHeldLocksWhenEmptyAndRefillsWhenReleased()
 	{
 		var script = Started();
 		var gauge = script.booster.GetComponent<Image>();

@@ -23,7 +23,7 @@ public class RobotTests
 	}
 
 	[Fact]
-	public void R1_LevelStartResetsFlagsHalvesDrainsAndShowsLoadingForSevenSeconds()
+	public void LevelStartResetsFlagsHalvesDrainsAndShowsLoadingForSevenSeconds()
 	{
 		GameConstants.levelFailed = GameConstants.levelComplete = true;
 		var ui = Game.Level("rescue", 14, MyPlayerPrefs.doubleTime, MyPlayerPrefs.doubleStamina);
@@ -37,7 +37,7 @@ public class RobotTests
 	}
 
 	[Fact]
-	public void R2_ObjectiveShowsTextAndOkRestoresTimeAndShowsLevelTypeControls()
+	public void ObjectiveShowsTextAndOkRestoresTimeAndShowsLevelTypeControls()
 	{
 		var ui = Game.Level("battle", 2);
 		ui.ShowObjectiveDialogue("Kill the criminals");
@@ -54,7 +54,7 @@ public class RobotTests
 	}
 
 	[Fact]
-	public void R3_TimeOutOpensFailDialogWithReasonAndDoubleTimeOffer()
+	public void TimeOutOpensFailDialogWithReasonAndDoubleTimeOffer()
 	{
 		var ui = Playing("rescue");
 		ui.timerFiller.fillAmount = 0.004f;
@@ -67,7 +67,7 @@ public class RobotTests
 	}
 
 	[Fact]
-	public void R4_FlyingDrainsStaminaAndEmptyStopsFlightThenItRefills()
+	public void FlyingDrainsStaminaAndEmptyStopsFlightThenItRefills()
 	{
 		var ui = Playing("battle");
 		bool stopped = false;
@@ -83,7 +83,7 @@ public class RobotTests
 	}
 
 	[Fact]
-	public void R5_HealthWarnsAtPointFourAndDeathOpensFailDialogWithDoubleHealthOffer()
+	public void HealthWarnsAtPointFourAndDeathOpensFailDialogWithDoubleHealthOffer()
 	{
 		var ui = Playing("rescue");
 		int warnings = 0, cancels = 0;
@@ -105,7 +105,7 @@ public class RobotTests
 	}
 
 	[Fact]
-	public void R6_WinUnlocksNextLevelAddsCoinsThenShowsCoinsAndAd()
+	public void WinUnlocksNextLevelAddsCoinsThenShowsCoinsAndAd()
 	{
 		var ui = Playing("rescue");
 		PlayerPrefs.SetInt(MyPlayerPrefs.LevelsUnlocked, 2);
@@ -132,7 +132,7 @@ public class RobotTests
 	}
 
 	[Fact]
-	public void R7_PauseThenResumeBringsControlsBackAndRestartOrHomeReloadsGamePlay()
+	public void PauseThenResumeBringsControlsBackAndRestartOrHomeReloadsGamePlay()
 	{
 		var ui = Playing("rescue");
 		ui.ShowPauseDialogue();
@@ -160,7 +160,7 @@ public class RobotTests
 	}
 
 	[Fact]
-	public void R8_RobotButtonsRaiseTheirEventsAndSetRocketButtonAndEnemyCount()
+	public void RobotButtonsRaiseTheirEventsAndSetRocketButtonAndEnemyCount()
 	{
 		var ui = Playing("battle");
 		int raised = 0;
@@ -184,7 +184,7 @@ public class RobotTests
 	}
 
 	[Fact]
-	public void R9_CutSceneShowsInjuredPersonThenSpotEntersPickUpAndButtonSwapsPersons()
+	public void CutSceneShowsInjuredPersonThenSpotEntersPickUpAndButtonSwapsPersons()
 	{
 		bool objective = false;
 		PersonHitHandler.ShowLevelObjective += () => objective = true;
@@ -210,7 +210,7 @@ public class RobotTests
 	}
 
 	[Fact]
-	public void R10_CutSceneShowsGroupTwoThenSpawnsWaveAndRaisesCountAndObjective()
+	public void CutSceneShowsGroupTwoThenSpawnsWaveAndRaisesCountAndObjective()
 	{
 		int count = 0;
 		bool objective = false;
@@ -231,7 +231,7 @@ public class RobotTests
 	}
 
 	[Fact]
-	public void R11_MinigunScansCivilianLocksAndFires()
+	public void MinigunScansCivilianLocksAndFires()
 	{
 		int fired = 0;
 		MiniGun_FireScript_Handler.GunBulletsFired += enemy => fired++;
@@ -255,7 +255,7 @@ public class RobotTests
 	}
 
 	[Fact]
-	public void R12_RateOpensStoreAndSavesNeverSavesNotNowOnlyCloses()
+	public void RateOpensStoreAndSavesNeverSavesNotNowOnlyCloses()
 	{
 		var ui = Game.Level("rescue", 2);
 		var rate = ui.levelCompleteDialogue.GetComponentsInChildren<RateUsHandler>()[0];
@@ -274,7 +274,7 @@ public class RobotTests
 	}
 
 	[Fact]
-	public void R13_DummyLoadingLoadsGamePlay()
+	public void DummyLoadingLoadsGamePlay()
 	{
 		var ui = Game.Level("rescue", 2);
 		ui.dummyLoading.SetActive(true);
@@ -284,7 +284,7 @@ public class RobotTests
 	}
 
 	[Fact]
-	public void R14_ParticleMultiplierScalesAndReplaysChildSystems()
+	public void ParticleMultiplierScalesAndReplaysChildSystems()
 	{
 		Game.Level("rescue", 2);
 		var systems = Game.Find<ParticleSystemMultiplier>().GetComponentsInChildren<ParticleSystem>();
